@@ -12,7 +12,7 @@ namespace UnityEngine
     /// </summary>
     public static class Engine
     {
-        public const float FixedStep = 0.02f;
+        private const float FixedStep = 0.02f;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
