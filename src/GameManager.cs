@@ -137,6 +137,7 @@ public class GameManager : MonoBehaviour
         if (isLastRewardCollected || LastOpenDate.Equals(DateTime.MinValue))
         {
             LastOpenDate = DateTime.Now;
+            isLastRewardCollected = false;
         }
     }
 

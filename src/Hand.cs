@@ -44,6 +44,7 @@ public class Hand : MonoBehaviour
         if (state)
         {
             // Each call builds a new endless yoyo tween between -38 and -12 degrees over 1 s.
+            t?.Kill();
             t = DOTween.To(x => currentAngle = x, -38f, -12f, 1).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
             handCanRotate = true;
             t.Play();
@@ -58,6 +59,7 @@ public class Hand : MonoBehaviour
     public void fastMoveBeforeShoot()
     {
         // Wider and faster swing, -52 to -12 in 0.7 s, shown during the pre-throw delay.
+        t.Kill();
         t = DOTween.To(x => currentAngle = x, -52f, -12f, 0.7f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
         handCanRotate = true;
         t.Play();

@@ -102,6 +102,14 @@ public class JobTests
         Assert.False(ui.idlePrizePanel.activeSelf);
         Program.Do("pause");
         Assert.InRange((DateTime.Now - GameManager.instance.LastOpenDate).TotalSeconds, 0, 5);
+
+        // A later prize left uncollected keeps its time on the idle clock.
+        PlayerPrefs.SetString("LastOpenDate", "" + DateTime.Now.AddHours(-1));
+        Program.Do("resume");
+        Engine.Run(0.6f);
+        Assert.True(ui.idlePrizePanel.activeSelf);
+        Program.Do("pause");
+        Assert.InRange((DateTime.Now - GameManager.instance.LastOpenDate).TotalMinutes, 59, 61);
     }
 
     [Theory]

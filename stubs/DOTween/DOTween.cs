@@ -53,7 +53,7 @@ namespace DG.Tweening
         private readonly float startValue, endValue, duration;
         private float elapsed;
         private int loops = 1;
-        private bool playing = true;
+        private bool playing = true, killed;
 
         internal Tweener(Action<float> setter, float startValue, float endValue, float duration)
         {
@@ -82,9 +82,17 @@ namespace DG.Tweening
             playing = false;
         }
 
+        /// <summary>Stops the tween for good; the runner drops it.</summary>
+        public void Kill()
+        {
+            killed = true;
+        }
+
         /// <summary>Moves the tween on by a frame's time; false once it has finished.</summary>
         internal bool Advance(float deltaTime)
         {
+            if (killed)
+                return false;
             if (!playing)
                 return true;
             elapsed += deltaTime;
