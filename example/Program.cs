@@ -115,7 +115,7 @@ public static class Program
                 break;
             case "aim":
                 BallNew.instance.reload();
-                BallNew.instance.StartCoroutine(BallNew.instance.shooooot(Number(argument)));
+                BallNew.instance.StartCoroutine(BallNew.instance.shoot(Number(argument)));
                 break;
             case "pause":
             case "resume":

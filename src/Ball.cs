@@ -181,7 +181,7 @@ public class Ball : MonoBehaviour
     {
     }
 
-    public IEnumerator shooooot(float shootScale)
+    public IEnumerator shoot(float shootScale)
     {
         yield return new WaitForSeconds(0.5f);
         Hand.instance.startStopHandMove(false);

@@ -132,7 +132,7 @@ public class BallNew : MonoBehaviour
         UIManager.instance.showRewardPanel(System.Math.Floor(_score));
     }
     
-    public IEnumerator shooooot(float angle = 0)
+    public IEnumerator shoot(float angle = 0)
     {
         // Waits 0.6 s before launch; the final 0.5 s wait only delays the coroutine end.
         yield return new WaitForSeconds(0.6f);

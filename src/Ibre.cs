@@ -81,7 +81,7 @@ public class Ibre : MonoBehaviour
         // Mirrors positive positions to negative, so the centre gives scale 1 and both ends give
         // 0, e.g. 145 or -145 gives 0.5.
         float currentXValue = currentXPos > 0 ? -currentXPos : currentXPos;
-        Ball.instance.StartCoroutine(Ball.instance.shooooot((currentXValue + 290) / 290));
+        Ball.instance.StartCoroutine(Ball.instance.shoot((currentXValue + 290) / 290));
     }
 
     public void hideShow(bool state)
