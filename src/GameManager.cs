@@ -78,12 +78,11 @@ public class GameManager : MonoBehaviour
     {
         get
         {
-            DateTime _variable = DateTime.MinValue;
-            string _key = "LastOpenDate";
+            DateTime _lastOpenDate;
             // A missing or unparsable stamp counts as MinValue, meaning no idle reward yet.
-            if (DateTime.TryParse(PlayerPrefs.GetString(_key, DateTime.MinValue.ToString()), out _variable))
+            if (DateTime.TryParse(PlayerPrefs.GetString("LastOpenDate", DateTime.MinValue.ToString()), out _lastOpenDate))
             {
-                return _variable;
+                return _lastOpenDate;
             }
             else
             {
@@ -102,22 +101,21 @@ public class GameManager : MonoBehaviour
     {
         if (LastOpenDate == DateTime.MinValue)
             return;
-        double _lastWinningTimeInSeconds = 0;
-        _lastWinningTimeInSeconds = (DateTime.Now - LastOpenDate).TotalSeconds;
+        double _totalPassedSeconds = (DateTime.Now - LastOpenDate).TotalSeconds;
 
-        Debug.Log(" $$$ totalPassedSeconds : " + _lastWinningTimeInSeconds);
+        Debug.Log(" $$$ totalPassedSeconds : " + _totalPassedSeconds);
         
         // Idle time is capped at one week and clock changes into the past pay nothing.
-        if (_lastWinningTimeInSeconds >= (7 * 24 * 3600))
+        if (_totalPassedSeconds >= (7 * 24 * 3600))
         {
-            _lastWinningTimeInSeconds = (7 * 24 * 3600);
+            _totalPassedSeconds = (7 * 24 * 3600);
         }
-        else if (_lastWinningTimeInSeconds < 0)
+        else if (_totalPassedSeconds < 0)
         {
-            _lastWinningTimeInSeconds = 0;
+            _totalPassedSeconds = 0;
         }
 
-        idleWinningPrize = FormulaDataManager.instance.getIdleWinningMultiplier() * _lastWinningTimeInSeconds;
+        idleWinningPrize = FormulaDataManager.instance.getIdleWinningMultiplier() * _totalPassedSeconds;
 
         // Prizes of 10 or less are not shown.
         if (idleWinningPrize > 10)
