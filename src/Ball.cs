@@ -199,10 +199,10 @@ public class Ball : MonoBehaviour
             shootScale = 0.5f;
         }
         // Forward speed 80 grows 10% per strike level above 1, e.g. level 3 and scale 1 gives 96.
-        float shootYLevel = 80 * (1 + (0.1f * (FormulaDataManager.instance.U1_LEVEL - 1)));
-        shootYLevel *= shootScale;
+        float zVelocity = 80 * (1 + (0.1f * (FormulaDataManager.instance.U1_LEVEL - 1)));
+        zVelocity *= shootScale;
         _rigidbody.isKinematic = false;
-        _rigidbody.velocity = new Vector3(0, 14, shootYLevel);
+        _rigidbody.velocity = new Vector3(0, 14, zVelocity);
         _rigidbody.angularVelocity = new Vector3(2,
                                                 0,
                                                 -_rigidbody.velocity.normalized.z * ((_rigidbody.velocity.x < 0 ? -1 : 1)));
@@ -211,10 +211,10 @@ public class Ball : MonoBehaviour
         _rigidbody.angularDrag = 0f;
         // Fly-speed lowers gravity by 0.2 per level, capped at 7, so gravity never weakens past
         // -2.8.
-        float yVelocity = 0.2f * flySpeedLevel;
-        yVelocity = Mathf.Min(yVelocity, 7);
+        float gravityReduction = 0.2f * flySpeedLevel;
+        gravityReduction = Mathf.Min(gravityReduction, 7);
         // This changes global gravity for every rigidbody in the scene.
-        Physics.gravity = new Vector2(0, -9.8f + yVelocity);
+        Physics.gravity = new Vector2(0, -9.8f + gravityReduction);
     }
 
     public void reload()
